@@ -151,7 +151,7 @@ namespace Brarador
                 this.CaseSensitive = false;
                 // The file and default log directory sit beside the assembly that called this
                 // constructor, not beside this library.
-                this.filePath = System.IO.Path.GetDirectoryName(Assembly.GetCallingAssembly().GetName().CodeBase);
+                this.filePath = System.IO.Path.GetDirectoryName(Assembly.GetCallingAssembly().Location);
                 this.fileName = this.filePath + @"\oekoTempSettings.xml";
                 this.tSettings = this.CreateTableSettings();
                 this.tTemperatures = this.CreateTableTemperatures();
@@ -773,7 +773,7 @@ namespace Brarador
         // ################################################################## ctor ##
         public DiagnoseRq()
         {
-            this.diagDir = Path.GetDirectoryName(Assembly.GetCallingAssembly().GetName().CodeBase);
+            this.diagDir = Path.GetDirectoryName(Assembly.GetCallingAssembly().Location);
             this.diagFilePrefix = "Diag_";
             this.disposed = false;
             this.waitOneTimeout = 1000;

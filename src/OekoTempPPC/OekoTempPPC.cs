@@ -1257,6 +1257,8 @@ namespace OekoTempPPC
             #endregion RadioButtons einstellen
 
             #region Styles und Bindings
+            // Mono's DataGrid needs its window handle before the data source is bound.
+            System.IntPtr gridHandle = dgOekoTemp.Handle;
             bdsOekoTemp.DataSource = oekoTempCtrl.OekoTempDataSet;
 
             // Die TableStyles für das grid erstellen
