@@ -1448,6 +1448,8 @@ namespace OekoTempPPC
             Brarador.FileDiagnoseRq.Instance.Stop();
 
             // Both the menu Exit and the form Closing path come here.
+            // Mono's Application.Exit raises Closing again, which would call ShutDown without end.
+            this.Closing -= new System.ComponentModel.CancelEventHandler(this.OekoTempPPC_Closing);
             System.Windows.Forms.Application.Exit();
         }
         /// <summary>
