@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Globalization;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -109,7 +110,9 @@ namespace Brarador
     //
     // Joins the data set, the serial port and the diagnose log. A worker thread
     // sends the queued tasks to the controller and polls the live values; the
-    // UI thread takes the answers into the tables with DoSyncWork.
+    // UI thread takes the answers into the tables with DoSyncWork. Answers are
+    // read by a thread of their own, as Mono raises no DataReceived and its
+    // ReadExisting waits for data when none has come.
     //
     // ////////////////////////////////////////////////////////////////////////
 
@@ -122,6 +125,8 @@ namespace Brarador
         private bool disposed;
         private bool terminated;
         private Thread workThread;
+        private Thread readThread;
+        private StringBuilder received;
         private Queue taskQueue;
         private ArrayList doneTasks;
         private OekoTempDataSet oekoTempDataSet;
@@ -138,6 +143,7 @@ namespace Brarador
             this.disposed = false;
             this.taskQueue = new Queue();
             this.doneTasks = new ArrayList();
+            this.received = new StringBuilder();
             this.oekoTempDataSet = new OekoTempDataSet();
             this.parameter = new OekoTempParameter(this.oekoTempDataSet.Tables["Parameter"]);
             this.serialPort = new SerialPortQtr(null);
@@ -158,7 +164,8 @@ namespace Brarador
         // ################################################# Private Methods ##
         private void Execute()
         {
-            DateTime lastPoll = DateTime.MinValue;
+            // The first poll waits a second, so a task queued right after Start goes first.
+            DateTime lastPoll = DateTime.Now;
             while (this.terminated == false)
             {
                 Task aTask = null;
@@ -182,6 +189,29 @@ namespace Brarador
                 else
                 {
                     Thread.Sleep(50);
+                }
+            }
+        }
+
+        private void ReadAnswers()
+        {
+            try
+            {
+                while (this.terminated == false)
+                {
+                    string text = this.serialPort.ReadExisting();
+                    lock (this.received)
+                    {
+                        this.received.Append(text);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Closing the port at Dispose ends the read as well; that is no error.
+                if (this.terminated == false)
+                {
+                    FileDiagnoseRq.Instance.ReportError("Exception in OekoTempControl.ReadAnswers: " + ex.Message);
                 }
             }
         }
@@ -213,26 +243,39 @@ namespace Brarador
 
             try
             {
+                // What came before the request, such as a late answer, is dropped.
+                lock (this.received)
+                {
+                    this.received.Length = 0;
+                }
                 this.serialPort.Write(request + "\r");
-                string answer = "";
+                string answer = null;
                 DateTime sent = DateTime.Now;
-                while (answer.IndexOf('\r') < 0 && this.terminated == false && (DateTime.Now - sent).TotalMilliseconds < AnswerTimeout)
+                while (answer == null && this.terminated == false && (DateTime.Now - sent).TotalMilliseconds < AnswerTimeout)
                 {
                     Thread.Sleep(20);
-                    answer += this.serialPort.ReadExisting();
+                    lock (this.received)
+                    {
+                        string text = this.received.ToString();
+                        int end = text.IndexOf('\r');
+                        if (end >= 0)
+                        {
+                            answer = text.Substring(0, end);
+                            this.received.Remove(0, end + 1);
+                        }
+                    }
                 }
 
-                int end = answer.IndexOf('\r');
-                if (end < 0)
+                if (answer == null)
                 {
                     FileDiagnoseRq.Instance.ReportError("No answer to " + letter);
                 }
                 else
                 {
-                    object[] values = this.ParseAnswer(aTask.TaskType, letter, count, answer.Substring(0, end).Split(';'));
+                    object[] values = this.ParseAnswer(aTask.TaskType, letter, count, answer.Split(';'));
                     if (values == null)
                     {
-                        FileDiagnoseRq.Instance.ReportWarning("Wrong answer to " + letter + ": " + answer.Substring(0, end));
+                        FileDiagnoseRq.Instance.ReportWarning("Wrong answer to " + letter + ": " + answer);
                     }
                     else
                     {
@@ -478,6 +521,9 @@ namespace Brarador
             this.workThread = new Thread(new ThreadStart(this.Execute));
             this.workThread.IsBackground = true;
             this.workThread.Start();
+            this.readThread = new Thread(new ThreadStart(this.ReadAnswers));
+            this.readThread.IsBackground = true;
+            this.readThread.Start();
         }
 
         public Task WriteParameter()

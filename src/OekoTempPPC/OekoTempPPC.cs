@@ -1270,6 +1270,8 @@ namespace OekoTempPPC
             // Die Edit-Textbox einrichten
             txtGridEdit = new TextBox();
             txtGridEdit.KeyDown += new KeyEventHandler(txtGridEdit_KeyDown);
+            // Mono's DataGrid takes the Enter key down from its child controls; the key up still comes.
+            txtGridEdit.KeyUp += new KeyEventHandler(txtGridEdit_KeyDown);
             txtGridEdit.Visible = false;
             dgOekoTemp.Controls.Add(txtGridEdit);
             #endregion Styles und Bindings
@@ -1319,6 +1321,8 @@ namespace OekoTempPPC
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
             oekoTempCtrl.DoSyncWork();
+            // Mono's DataGrid does not repaint when a bound value changes.
+            dgOekoTemp.Invalidate();
             UpdateHKControls();
             tbctrlMain.Enabled = true;
             
@@ -1633,9 +1637,10 @@ namespace OekoTempPPC
             }
 
             txtGridEdit.Bounds = curCellBounds;
-            txtGridEdit.Focus();
             txtGridEdit.Text = dgOekoTemp[dgOekoTemp.CurrentCell.RowNumber, dgOekoTemp.CurrentCell.ColumnNumber].ToString();
             txtGridEdit.Visible = true;
+            // A hidden box takes no focus here, so it is focused once it shows.
+            txtGridEdit.Focus();
         }
 
         private void mnuEditMode_Click(object sender, System.EventArgs e)
