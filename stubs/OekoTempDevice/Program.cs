@@ -23,11 +23,14 @@ namespace OekoTempDevice
                 return 2;
             }
             string stateFile = args[1];
-            using (FileStream port = new FileStream(args[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            // One stream each way: Mono's FileStream mixes up its buffer when one stream on a pty
+            // both reads and writes.
+            using (FileStream input = new FileStream(args[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+            using (FileStream port = new FileStream(args[0], FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
             {
                 StringBuilder request = new StringBuilder();
                 int b;
-                while ((b = port.ReadByte()) >= 0)
+                while ((b = input.ReadByte()) >= 0)
                 {
                     if (b != '\r')
                     {
