@@ -67,6 +67,7 @@ namespace OekoTempPPC
         private System.Windows.Forms.MenuItem mnuTemperatures;
         private System.Windows.Forms.MenuItem mnuDigiOut;
         private System.Windows.Forms.MenuItem mnuParam;
+        private System.Windows.Forms.MenuItem mnuSetting;
         #endregion Select Menu
 
         private System.Windows.Forms.MenuItem mnuExit;
@@ -197,6 +198,7 @@ namespace OekoTempPPC
             this.mnuTemperatures = new System.Windows.Forms.MenuItem();
             this.mnuDigiOut = new System.Windows.Forms.MenuItem();
             this.mnuParam = new System.Windows.Forms.MenuItem();
+            this.mnuSetting = new System.Windows.Forms.MenuItem();
             this.mnuParameter = new System.Windows.Forms.MenuItem();
             this.mnuWriteParamsToCtrl = new System.Windows.Forms.MenuItem();
             this.mnuReadParamsFromCtrl = new System.Windows.Forms.MenuItem();
@@ -317,6 +319,7 @@ namespace OekoTempPPC
             this.mnuSelect.MenuItems.Add(this.mnuTemperatures);
             this.mnuSelect.MenuItems.Add(this.mnuDigiOut);
             this.mnuSelect.MenuItems.Add(this.mnuParam);
+            this.mnuSelect.MenuItems.Add(this.mnuSetting);
             this.mnuSelect.Text = "Tabellen";
             // 
             // mnuTemperatures
@@ -333,6 +336,11 @@ namespace OekoTempPPC
             // 
             this.mnuParam.Text = "Parameter";
             this.mnuParam.Click += new System.EventHandler(this.mnuParam_Click);
+            // 
+            // mnuSetting
+            // 
+            this.mnuSetting.Text = "Einstellungen";
+            this.mnuSetting.Click += new System.EventHandler(this.mnuSetting_Click);
             // 
             // mnuParameter
             // 
@@ -439,6 +447,7 @@ namespace OekoTempPPC
             // 
             // pnlVacation
             // 
+            this.pnlVacation.BackColor = System.Drawing.SystemColors.ControlLight;
             this.pnlVacation.Controls.Add(this.cbVacOnOf);
             this.pnlVacation.Controls.Add(this.lblVacation);
             this.pnlVacation.Location = new System.Drawing.Point(0, 670);
@@ -464,6 +473,7 @@ namespace OekoTempPPC
             // 
             // pnlOnOff
             // 
+            this.pnlOnOff.BackColor = System.Drawing.SystemColors.ControlLight;
             this.pnlOnOff.Controls.Add(this.lblLevelMin);
             this.pnlOnOff.Controls.Add(this.lblLevelVal);
             this.pnlOnOff.Controls.Add(this.lblLevelMax);
@@ -582,6 +592,7 @@ namespace OekoTempPPC
             // 
             // pnlParty
             // 
+            this.pnlParty.BackColor = System.Drawing.SystemColors.ControlLight;
             this.pnlParty.Controls.Add(this.rbParty_NightWindow);
             this.pnlParty.Controls.Add(this.rbParty_DayWindow);
             this.pnlParty.Controls.Add(this.rbParty_Night);
@@ -652,6 +663,7 @@ namespace OekoTempPPC
             // 
             // pnlOffset
             // 
+            this.pnlOffset.BackColor = System.Drawing.SystemColors.ControlLight;
             this.pnlOffset.Controls.Add(this.lblOffset_Night0);
             this.pnlOffset.Controls.Add(this.lblOffset_Day0);
             this.pnlOffset.Controls.Add(this.lblOffset_NightPlus);
@@ -793,6 +805,7 @@ namespace OekoTempPPC
             // 
             // pnlComon
             // 
+            this.pnlComon.BackColor = System.Drawing.SystemColors.ControlLight;
             this.pnlComon.Controls.Add(this.panel2);
             this.pnlComon.Controls.Add(this.pnlHkSelect);
             this.pnlComon.Controls.Add(this.lblHkCommon);
@@ -1283,6 +1296,8 @@ namespace OekoTempPPC
             #region Show Temperatures
             this.mnuTemperatures_Click(this, null);
             #endregion Show Temperatures
+
+            this.Resize += new System.EventHandler(this.ResizeDataGrid);
         }
         /// <summary>
         /// The DataGrid has no scroll event, so its inner scroll bars are found among its child
