@@ -7,8 +7,9 @@ using Brarador;
 namespace OekoTempPPC.Tests
 {
     /// <summary>
-    /// A socat pty pair in a temp folder, with the device stand-in on end B when asked for, and a
-    /// controller with no settings file left from before. PortA is the end the program opens.
+    /// A socat pty pair in a temp folder, with the device stand-in on end B when asked for, and no
+    /// settings file left from before. PortA is the end the program opens; Control is a controller
+    /// on it, made on first use.
     /// </summary>
     public sealed class DeviceLink : IDisposable
     {
@@ -16,6 +17,7 @@ namespace OekoTempPPC.Tests
 
         private Process socat;
         private Process device;
+        private OekoTempControl control;
 
         public DeviceLink(bool withDevice, string stateText)
         {
@@ -35,13 +37,22 @@ namespace OekoTempPPC.Tests
             }
 
             File.Delete(Path.Combine(BinDir, "oekoTempSettings.xml"));
-            this.Control = new OekoTempControl();
-            FileDiagnoseRq.Instance.DiagDir = this.Dir;
             FileDiagnoseRq.Instance.VerboseLevel = VerboseLevel.Off;
-            this.Control.SerialPort.PortName = this.PortA;
         }
 
-        public OekoTempControl Control { get; private set; }
+        public OekoTempControl Control
+        {
+            get
+            {
+                if (this.control == null)
+                {
+                    this.control = new OekoTempControl();
+                    FileDiagnoseRq.Instance.DiagDir = this.Dir;
+                    this.control.SerialPort.PortName = this.PortA;
+                }
+                return this.control;
+            }
+        }
         public string Dir { get; private set; }
         public string PortA { get; private set; }
         public string StateFile { get; private set; }
@@ -76,7 +87,10 @@ namespace OekoTempPPC.Tests
 
         public void Dispose()
         {
-            this.Control.Dispose();
+            if (this.control != null)
+            {
+                this.control.Dispose();
+            }
             FileDiagnoseRq.Instance.Dispose();
             foreach (Process p in new Process[] { this.device, this.socat })
             {
