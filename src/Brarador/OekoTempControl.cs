@@ -353,6 +353,10 @@ namespace Brarador
             return values;
         }
 
+        /// <summary>
+        /// The parameters of heating circuit hk (0 = HK1) are 140 + 10 * hk + k: k = 0 night offset,
+        /// 1 day offset, 2 party, 3 on/off, 4 vacation.
+        /// </summary>
         private Task SetHKParameter(int hk, int k, int value)
         {
             this.parameter[140 + 10 * hk + k] = value;
@@ -446,12 +450,12 @@ namespace Brarador
 
         public int GetDayOffset(int hk)
         {
-            return unchecked((Int16)this.GetHKParameter(hk, 0));
+            return unchecked((Int16)this.GetHKParameter(hk, 1));
         }
 
         public int GetNightOffset(int hk)
         {
-            return unchecked((Int16)this.GetHKParameter(hk, 1));
+            return unchecked((Int16)this.GetHKParameter(hk, 0));
         }
 
         public int GetPartySetting(int hk)
@@ -478,12 +482,12 @@ namespace Brarador
 
         public Task SetDayOffset(int hk, int value)
         {
-            return this.SetHKParameter(hk, 0, value);
+            return this.SetHKParameter(hk, 1, value);
         }
 
         public Task SetNightOffset(int hk, int value)
         {
-            return this.SetHKParameter(hk, 1, value);
+            return this.SetHKParameter(hk, 0, value);
         }
 
         public Task SetPartySetting(int hk, int value)

@@ -36,7 +36,7 @@ namespace OekoTempPPC.Tests
                 Assert.Equal(7, link.Control.Parameter[1]);
                 Assert.Equal(3, link.Control.Parameter[138]);
                 Assert.Equal(65533, link.Control.Parameter[141]);
-                Assert.Equal(-3, link.Control.GetNightOffset(0));
+                Assert.Equal(-3, link.Control.GetDayOffset(0));
                 Assert.Equal(25, link.Control.GetOnOffSetting(1));
                 Assert.True(link.Control.GetVacationSetting(2));
             }
@@ -70,9 +70,9 @@ namespace OekoTempPPC.Tests
                 bool written = false;
                 link.Control.SetDayOffset(1, -3).OnDoneEvent += delegate { written = true; };
                 Assert.True(link.SyncUntil(() => written, 5000));
-                Assert.Equal("65533", link.FileParameters()[150]);
+                Assert.Equal("65533", link.FileParameters()[151]);
 
-                link.Control.Parameter[150] = 0;
+                link.Control.Parameter[151] = 0;
                 bool read = false;
                 link.Control.ReadParameter().OnDoneEvent += delegate { read = true; };
                 Assert.True(link.SyncUntil(() => read, 5000));
