@@ -360,9 +360,7 @@ namespace Brarador
         private Task SetHKParameter(int hk, int k, int value)
         {
             this.parameter[140 + 10 * hk + k] = value;
-            Task aTask = new Task(TaskType.WriteParameter);
-            this.AddTask(aTask);
-            return aTask;
+            return this.WriteParameter();
         }
 
         private int GetHKParameter(int hk, int k)
