@@ -1866,7 +1866,7 @@ namespace OekoTempPPC
                     break;
                 case 3:
                     Brarador.FileDiagnoseRq.Instance.Start();
-                    Brarador.FileDiagnoseRq.Instance.verboseLevel = Brarador.VerboseLevel.Info;
+                    Brarador.FileDiagnoseRq.Instance.VerboseLevel = Brarador.VerboseLevel.Info;
                     break;
             }
         }
