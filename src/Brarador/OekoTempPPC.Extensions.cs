@@ -212,35 +212,38 @@ namespace Brarador
                     this.tSettings.Rows[0]["VerboseLevel"] = VerboseLevel.Off;
                 }
                 // A count other than exactly 16 triggers the fill. The rows read from the file are
-                // not removed first, so a partial file gets 16 more rows appended to the ones it
-                // already has.
+                // removed first, and each new row gets its index as ID, as the lookups by ID expect.
                 if (this.tTemperatures.Rows.Count != 16)
                 {
+                    this.tTemperatures.Clear();
                     for (int x = 0; x < 16; x++)
                     {
                         this.tTemperatures.Rows.Add(this.tTemperatures.NewRow());
-                        // Indexing Rows[x] assumes the table was empty, so that row x is the one
-                        // just added; with leftover rows this overwrites the older ones instead.
+                        this.tTemperatures.Rows[x]["ID"] = x;
                         this.tTemperatures.Rows[x]["Name"] = "T" + x.ToString();
                         this.tTemperatures.Rows[x]["Value"] = 0.0;
                     }
                 }
                 if (this.tDigiOut.Rows.Count != 16)
                 {
+                    this.tDigiOut.Clear();
                     for (int x = 0; x < 16; x++)
                     {
                         this.tDigiOut.Rows.Add(this.tDigiOut.NewRow());
+                        this.tDigiOut.Rows[x]["ID"] = x;
                         this.tDigiOut.Rows[x]["Name"] = "Ausgang " + x.ToString();
                         this.tDigiOut.Rows[x]["Value"] = false;
                     }
                 }
-                // The parameter table must hold exactly 551 entries; the same append-and-index
+                // The parameter table must hold exactly 551 entries; the same clear-and-fill
                 // rule as the temperatures applies.
                 if (this.tParameter.Rows.Count != 551)
                 {
+                    this.tParameter.Clear();
                     for (int x = 0; x < 551; x++)
                     {
                         this.tParameter.Rows.Add(this.tParameter.NewRow());
+                        this.tParameter.Rows[x]["ID"] = x;
                         this.tParameter.Rows[x]["Name"] = "Parameter " + x.ToString();
                         this.tParameter.Rows[x]["Value"] = 0;
                     }
@@ -803,9 +806,9 @@ namespace Brarador
             
             this.diagThread = new Thread(new ThreadStart(this.Execute));
             this.terminated = false;
+            // Set before the thread runs, so the Report methods take this first message.
+            this.running = true;
             this.diagThread.Start();
-            // Execute sets running itself, so this message may be dropped if the new thread has
-            // not started yet, because the Report methods ignore input while not running.
             this.ReportInfo("Diagnose Started");
             this.active = true;
 
@@ -846,13 +849,18 @@ namespace Brarador
             {
                 return this.active;
             }
-            // Any change of value calls Start, including setting false; nothing here stops the
-            // thread.
             set
             {
                 if (this.active != value)
                 {
-                    this.Start();
+                    if (value)
+                    {
+                        this.Start();
+                    }
+                    else
+                    {
+                        this.Stop();
+                    }
                 }
             }
         }
@@ -875,9 +883,9 @@ namespace Brarador
                 string dateStr;
                 DateTime now = DateTime.Now;
 
-                dateStr = now.ToShortDateString();
                 // The date comes from the device culture's short date format, so one file is made
-                // per day; a format that contains path separators would point into subdirectories.
+                // per day; slashes in that format are replaced so the name stays in diagDir.
+                dateStr = now.ToShortDateString().Replace('/', '.');
                 return this.diagDir + @"\" + this.diagFilePrefix + dateStr + ".log";
             }
         }
@@ -990,10 +998,13 @@ namespace Brarador
             this.FStreamWriter = File.AppendText(this.DiagFile);
             while (this.FMessageQueue.Count > 0)
             {
-                // The queue is read here without the lock that the Report methods hold while
-                // adding.
-                string CurrentDiagMsg = (string)this.FMessageQueue[0];
-                this.FMessageQueue.RemoveAt(0);
+                // The queue is read under the lock that the Report methods hold while adding.
+                string CurrentDiagMsg;
+                lock (this)
+                {
+                    CurrentDiagMsg = (string)this.FMessageQueue[0];
+                    this.FMessageQueue.RemoveAt(0);
+                }
                 this.FStreamWriter.WriteLine(CurrentDiagMsg);
                 this.Report(CurrentDiagMsg);
             }
@@ -1011,7 +1022,7 @@ namespace Brarador
 
         public override void ReportError(string aMessage)
         {
-            // Messages sent before the thread sets running are silently dropped.
+            // Messages sent while not running are silently dropped.
             if (!this.running)
             {
                 return;
