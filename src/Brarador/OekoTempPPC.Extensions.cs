@@ -338,7 +338,7 @@ namespace Brarador
             }
             set
             {
-                if ((object)this.rcvStreamData != (object)value)
+                if (this.rcvStreamData != value)
                 {
                     this.rcvStreamData = value;
                 }
@@ -473,9 +473,7 @@ namespace Brarador
 
         public string[] GetPortNames()
         {
-            string[] retVal;
-            retVal = SerialPort.GetPortNames();
-            return retVal;
+            return SerialPort.GetPortNames();
         }
         public void Open()
         {

@@ -1931,8 +1931,7 @@ namespace OekoTempPPC
             }
             try
             {
-                System.Drawing.Font newFont = new Font("Tahoma", size, aControl.Font.Style);
-                aControl.Font = newFont;
+                aControl.Font = new Font("Tahoma", size, aControl.Font.Style);
             }
             catch (Exception ex)
             {
